@@ -8,13 +8,21 @@ public class Floor : Entity
 	// Use this for initialization
 	void Start () 
 	{
-		// Each floor adds one to the level's filled count, and destroying it takes that one back.
+		// Each floor adds one to the level's filled count, and killing or destroying it takes that one
+		// back.
 		Singleton<Level>.Instance.PositionsFilled++;
+	}
+
+	// At once, not a second later when destroyed, so a repainted cell is never counted twice.
+	public override void Kill()
+	{
+		if(!Dead) Singleton<Level>.Instance.PositionsFilled--;
+		base.Kill();
 	}
 
 	void OnDestroy()
 	{
-		Singleton<Level>.Instance.PositionsFilled--;
+		if(!Dead) Singleton<Level>.Instance.PositionsFilled--;
 	}
 
 	// Update is called once per frame

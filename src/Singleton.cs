@@ -36,6 +36,6 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     /// </summary>
     protected virtual void OnDestroy()
     {
-        instance = null;
+        if (instance == this) instance = null;
     }
 }

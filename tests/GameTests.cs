@@ -87,6 +87,11 @@ public class GameTests
             Press("Up");
             Press(row % 2 == 0 ? "Left" : "Right", 19);
         }
+        // Repainting filled cells at 199 leaves the count at 199.
+        Press("Right");
+        Press("Left");
+        Run(0.1f);
+        Assert.DoesNotContain("== Level Complete ==", shown);
         Press("Left");
         Run(0.1f);
         List<string> slices = shown.Where(line => line.StartsWith("Image")).ToList();

@@ -87,6 +87,11 @@ public class RuleTests
         Assert.Equal(2, Probe.made.Count);
         Assert.True(Probe.made[1].rainbowExplosion);
         Assert.Equal(Color.white, Probe.made[1].GetComponent<tk2dSprite>().color);
+
+        // Destroying an earlier grid after a later one awoke leaves the later one the instance.
+        Grid first = Grid.Instance, later = new GameObject("Grid").AddComponent<Grid>();
+        Object.DestroyImmediate(first.gameObject);
+        Assert.Same(later, Grid.Instance);
     }
 
     [Fact]
