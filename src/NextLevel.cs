@@ -19,16 +19,14 @@ public class NextLevel : MonoBehaviour
 	{
 		animation.Play();
 		Dictionary<Color, int> colors = new Dictionary<Color, int>();
-		List<Entity> entities;
 		
-		List<Entity> [,] entity = Singleton<Grid>.Instance.EntityGrid;
+		List<Entity> [,] entityGrid = Singleton<Grid>.Instance.EntityGrid;
 		
-		for (int x = 0; x < entity.GetLength(0); x++)
+		for (int x = 0; x < entityGrid.GetLength(0); x++)
 		{
-			for (int y=0; y < entity.GetLength(1); y++)
+			for (int y=0; y < entityGrid.GetLength(1); y++)
 			{
-				entities = entity[x, y];
-				foreach(Entity item in entities)
+				foreach(Entity item in entityGrid[x, y])
 				{
 					if(item.gameObject.layer == LayerMask.NameToLayer("Floor"))
 					{
@@ -54,7 +52,7 @@ public class NextLevel : MonoBehaviour
 		{
 			// Example: 50 tiles of one colour out of 200 filled gives 0.25, a quarter slice of 90
 			// degrees.
-			float filled = (float)item.Value / (float) Singleton<Level>.Instance.PositionsFilled;
+			float filled = (float)item.Value / Singleton<Level>.Instance.PositionsFilled;
 			Color displayColor = item.Key;
 			displayColor.a = 0.5f;
 			
