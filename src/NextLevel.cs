@@ -69,10 +69,10 @@ public class NextLevel : MonoBehaviour
 
 		// Real time is used because timeScale changes. Key presses are ignored for the first 2
 		// seconds.
-		dt = Time.realtimeSinceStartup;
+		startTime = Time.realtimeSinceStartup;
 	}
 
-	float dt;
+	float startTime;
 	// Update is called once per frame
 	void Update () 
 	{
@@ -80,7 +80,7 @@ public class NextLevel : MonoBehaviour
 		{
 			text.text = "Game Over";
 		}
-		if(Time.realtimeSinceStartup >  dt + 2 && Input.anyKeyDown)
+		if(Time.realtimeSinceStartup >  startTime + 2 && Input.anyKeyDown)
 		{
 			if(Player.lives == 0)
 			{
